@@ -1,0 +1,297 @@
+// Stand-in for the Unity engine: scene objects, components, their lifecycle messages and
+// coroutines, run frame by frame by Engine. No rendering, physics or sound output.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Base of every engine object: creation and destruction of scene objects.
+    /// </summary>
+    public class Object
+    {
+        public string name { get; set; }
+
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
+        {
+            GameObject copy = new GameObject(original.name + "(Clone)");
+            copy.transform.position = position;
+            copy.transform.localRotation = rotation;
+            foreach (Component component in original.components)
+            {
+                copy.Attach((Component)component.MemberwiseClone());
+            }
+            return copy;
+        }
+
+        /// <summary>
+        /// Removes the object at the end of the frame, or once the delay has passed.
+        /// </summary>
+        public static void Destroy(Object obj, float t = 0f)
+        {
+            Engine.destroyQueue.Add(((GameObject)obj, Engine.now + t));
+        }
+
+        /// <summary>
+        /// The components of type T on active objects of the scene, as the engine's search does.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
+        }
+    }
+
+    /// <summary>
+    /// An object of the scene: a transform, components, and an active flag that its children follow.
+    /// </summary>
+    public class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            transform = new Transform { gameObject = this };
+            Engine.objects.Add(this);
+        }
+
+        public Transform transform { get; }
+        public bool activeSelf { get; private set; } = true;
+        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+
+        public void SetActive(bool value)
+        {
+            // Every script whose running state changes with this object hears OnEnable or OnDisable.
+            List<MonoBehaviour> running = Engine.Behaviours().Where(b => b.isActiveAndEnabled).ToList();
+            activeSelf = value;
+            foreach (MonoBehaviour behaviour in Engine.Behaviours())
+            {
+                if (behaviour.enabled && running.Contains(behaviour) != behaviour.isActiveAndEnabled)
+                {
+                    behaviour.Send(value ? "OnEnable" : "OnDisable");
+                }
+            }
+        }
+
+        public T AddComponent<T>() where T : Component, new()
+        {
+            return (T)Attach(new T());
+        }
+
+        public T GetComponent<T>()
+        {
+            return components.OfType<T>().FirstOrDefault();
+        }
+
+        internal Component Attach(Component component)
+        {
+            component.gameObject = this;
+            components.Add(component);
+            if (component is MonoBehaviour behaviour)
+            {
+                behaviour.started = false;
+                if (behaviour.isActiveAndEnabled)
+                {
+                    behaviour.Send("OnEnable");
+                }
+            }
+            return component;
+        }
+
+        internal void DestroyNow()
+        {
+            SetActive(false);
+            Engine.objects.RemoveAll(o => o.IsInside(this));
+        }
+
+        private bool IsInside(GameObject root)
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                if (t == root.transform)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// A part attached to a game object.
+    /// </summary>
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
+
+        public T GetComponent<T>()
+        {
+            return gameObject.GetComponent<T>();
+        }
+    }
+
+    /// <summary>
+    /// Position and rotation, local to the parent; the world values follow the parent chain.
+    /// </summary>
+    public class Transform : Component
+    {
+        public Vector3 localPosition;
+        public Quaternion localRotation = Quaternion.identity;
+        public Transform parent;
+
+        public Quaternion rotation => parent == null ? localRotation : parent.rotation * localRotation;
+        public Vector3 up => rotation * Vector3.up;
+
+        public Vector3 position
+        {
+            get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
+            set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
+        }
+
+        public void Rotate(Vector3 eulers)
+        {
+            localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
+        }
+
+        public void Rotate(Vector3 axis, float angle)
+        {
+            // Callers turn about a unit axis (forward), where this equals a turn by axis * angle.
+            Rotate(axis * angle);
+        }
+    }
+
+    /// <summary>
+    /// A script: its private Start, Update, OnEnable and OnDisable are called by name.
+    /// </summary>
+    public class MonoBehaviour : Component
+    {
+        private bool enabledValue = true;
+        internal bool started;
+
+        public bool enabled
+        {
+            get => enabledValue;
+            set
+            {
+                if (enabledValue != value)
+                {
+                    enabledValue = value;
+                    if (gameObject.activeInHierarchy)
+                    {
+                        Send(value ? "OnEnable" : "OnDisable");
+                    }
+                }
+            }
+        }
+
+        internal bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return new Coroutine(this, routine);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+        }
+
+        internal void Send(string message)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DoNotWrapExceptions;
+            GetType().GetMethod(message, flags, Type.EmptyTypes)?.Invoke(this, flags, null, null, null);
+        }
+    }
+
+    /// <summary>
+    /// A running routine: resumed each frame once what it last yielded is over.
+    /// </summary>
+    public sealed class Coroutine
+    {
+        private readonly MonoBehaviour owner;
+        private readonly IEnumerator routine;
+        private object wait;
+        internal bool done;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            this.routine = routine;
+            Engine.coroutines.Add(this);
+            Advance();
+        }
+
+        internal void Resume()
+        {
+            // A routine stops for good once its object is deactivated or destroyed.
+            done = done || !owner.gameObject.activeInHierarchy;
+            bool ready = wait switch
+            {
+                WaitForSeconds seconds => Engine.now >= seconds.until,
+                Coroutine other => other.done,
+                _ => true
+            };
+            if (!done && ready)
+            {
+                Advance();
+            }
+        }
+
+        private void Advance()
+        {
+            done = !routine.MoveNext();
+            wait = done ? null : routine.Current;
+        }
+    }
+
+    /// <summary>
+    /// Yielded from a routine: waits this many seconds of game time.
+    /// </summary>
+    public class WaitForSeconds
+    {
+        internal readonly float until;
+
+        public WaitForSeconds(float seconds)
+        {
+            until = Engine.now + seconds;
+        }
+    }
+
+    /// <summary>
+    /// Yielded from a routine: waits on the unscaled clock, which here runs with the frames.
+    /// </summary>
+    public class WaitForSecondsRealtime : WaitForSeconds
+    {
+        public WaitForSecondsRealtime(float seconds) : base(seconds)
+        {
+        }
+    }
+
+    /// <summary>
+    /// An asset that holds data only.
+    /// </summary>
+    public class ScriptableObject : Object
+    {
+    }
+
+    /// <summary>
+    /// Marks a private field that the scene sets.
+    /// </summary>
+    public class SerializeField : Attribute
+    {
+    }
+
+    /// <summary>
+    /// A heading over fields in the Inspector.
+    /// </summary>
+    public class Header : Attribute
+    {
+        public Header(string header)
+        {
+        }
+    }
+}
