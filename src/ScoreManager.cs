@@ -129,6 +129,12 @@ public class ScoreManager : MonoBehaviour
         while (isGameActive)
         {
             yield return new WaitForSeconds(1f);
+            // A bomb can end the game during the wait; the countdown stops there, so the game
+            // over does not run twice.
+            if (!isGameActive)
+            {
+                yield break;
+            }
             // Whole seconds come off each tick; bomb penalties can already have pushed the value
             // to zero.
             remainingTime--;
