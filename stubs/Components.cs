@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the built-in components the game uses. Sound and particles only
-// keep their playing state; a rigidbody only sums the pushes it gets (no simulation).
+// keep their playing state; a rigidbody only sums its pushes (no simulation).
 namespace UnityEngine
 {
     /// <summary>
@@ -29,15 +29,11 @@ namespace UnityEngine
 
         public void Play()
         {
-            // With no clip there is nothing to play.
             playing = clip != null;
             startedAt = Engine.now;
         }
 
-        public void Stop()
-        {
-            playing = false;
-        }
+        public void Stop() => playing = false;
     }
 
     /// <summary>
@@ -79,7 +75,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A UI element's placement; the anchored position is kept as a Vector3.
+    /// A UI element's placement, its anchored position kept as a Vector3.
     /// </summary>
     public class RectTransform
     {

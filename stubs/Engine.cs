@@ -6,8 +6,7 @@ using System.Linq;
 namespace UnityEngine
 {
     /// <summary>
-    /// The host's part of the engine: frames of a fixed length, mouse input, button clicks, the
-    /// scenes it can load, and whether the game asked to quit.
+    /// The host's part: fixed frames, mouse input, button clicks, scenes to load, the quit request.
     /// </summary>
     public static class Engine
     {
@@ -18,8 +17,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(GameObject obj, float due)> destroyQueue = new List<(GameObject, float)>();
-        internal static string activeScene = "";
-        internal static string pendingScene;
+        internal static string activeScene = "", pendingScene;
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
         public static bool MouseHeld { get; set; }
@@ -28,15 +26,10 @@ namespace UnityEngine
         public static float MouseY { get; set; }
         public static bool QuitCalled { get; internal set; }
 
-        public static void RegisterScene(string name, Action build)
-        {
-            scenes[name] = build;
-        }
+        public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
-        /// <summary>
-        /// One frame: a scene load asked for last frame, Start and Update, then the routines whose
-        /// wait is over, then the objects whose destruction is due. The mouse axes last one frame.
-        /// </summary>
+        // One frame: a scene load asked for last frame, Start and Update, the routines whose wait
+        // is over, then the destructions due. The mouse axes last one frame.
         public static void Step()
         {
             if (pendingScene != null)
@@ -52,12 +45,9 @@ namespace UnityEngine
                 behaviour.started = true;
                 behaviour.Send("Start");
             }
-            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.started))
+            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.started && b.isActiveAndEnabled))
             {
-                if (behaviour.isActiveAndEnabled)
-                {
-                    behaviour.Send("Update");
-                }
+                behaviour.Send("Update");
             }
             foreach (Coroutine coroutine in waiting)
             {
@@ -69,8 +59,7 @@ namespace UnityEngine
                 destroyQueue.Remove(entry);
                 entry.obj.DestroyNow();
             }
-            MouseX = 0f;
-            MouseY = 0f;
+            MouseX = MouseY = 0f;
         }
 
         public static void Run(float seconds)
@@ -81,9 +70,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// A click reaches the button's listeners only while it is interactable and shown.
-        /// </summary>
+        // As in the engine, a click reaches the listeners only while the button is interactable and shown.
         public static void Click(UI.Button button)
         {
             if (button.interactable && button.gameObject.activeInHierarchy)
@@ -92,9 +79,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// Back to a new process: no scene, no saved prefs, no input, the cursor free.
-        /// </summary>
+        // Back to a new process: no scene, no saved prefs, no input, no quit.
         public static void Reset()
         {
             objects.Clear();
@@ -103,34 +88,23 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             activeScene = "";
             pendingScene = null;
-            now = 0f;
-            MouseHeld = false;
-            MousePosition = Vector3.zero;
-            MouseX = 0f;
-            MouseY = 0f;
-            QuitCalled = false;
+            MouseHeld = QuitCalled = false;
             Input.BeginFrame();
-            Cursor.lockState = CursorLockMode.None;
-            Cursor.visible = true;
         }
 
-        internal static MonoBehaviour[] Behaviours()
-        {
-            return objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
-        }
+        internal static MonoBehaviour[] Behaviours() => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
 
         private static void LoadPendingScene()
         {
-            string name = pendingScene;
-            pendingScene = null;
             foreach (GameObject root in objects.Where(o => o.transform.parent == null).ToList())
             {
                 root.DestroyNow();
             }
             coroutines.Clear();
             destroyQueue.Clear();
-            activeScene = name;
-            scenes[name]();
+            activeScene = pendingScene;
+            pendingScene = null;
+            scenes[activeScene]();
         }
     }
 }

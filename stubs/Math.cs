@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     /// <summary>
-    /// A point or direction in 3D; == holds when two vectors are within 1e-5 of each other.
+    /// A point or direction; == holds within 1e-5, as in the engine.
     /// </summary>
     public struct Vector3
     {
@@ -24,19 +24,9 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-
-        public static bool operator ==(Vector3 a, Vector3 b)
-        {
-            Vector3 d = a - b;
-            return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f;
-        }
-
+        public static bool operator ==(Vector3 a, Vector3 b) => (a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z) < 1e-10f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            return a + (b - a) * Mathf.Clamp01(t);
-        }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
         public override bool Equals(object other) => other is Vector3 v && this == v;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
@@ -60,11 +50,7 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return About(0f, 1f, 0f, y) * About(1f, 0f, 0f, x) * About(0f, 0f, 1f, z);
-        }
-
+        public static Quaternion Euler(float x, float y, float z) => About(0f, 1f, 0f, y) * About(1f, 0f, 0f, x) * About(0f, 0f, 1f, z);
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
@@ -79,9 +65,7 @@ namespace UnityEngine
             return new Vector3(r.x, r.y, r.z);
         }
 
-        /// <summary>
-        /// The angles about x, y and z, each within 0..360.
-        /// </summary>
+        // Each angle within 0..360.
         public Vector3 eulerAngles => new Vector3(
             Degrees(MathF.Asin(Math.Clamp(2f * (w * x - y * z), -1f, 1f))),
             Degrees(MathF.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y))),
@@ -89,15 +73,11 @@ namespace UnityEngine
 
         private static Quaternion About(float ax, float ay, float az, float degrees)
         {
-            float half = degrees * MathF.PI / 360f;
-            float s = MathF.Sin(half);
-            return new Quaternion(ax * s, ay * s, az * s, MathF.Cos(half));
+            float s = MathF.Sin(degrees * MathF.PI / 360f);
+            return new Quaternion(ax * s, ay * s, az * s, MathF.Cos(degrees * MathF.PI / 360f));
         }
 
-        private static float Degrees(float radians)
-        {
-            return (radians * 180f / MathF.PI + 360f) % 360f;
-        }
+        private static float Degrees(float radians) => (radians * 180f / MathF.PI + 360f) % 360f;
     }
 
     /// <summary>

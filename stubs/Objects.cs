@@ -9,7 +9,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// Base of every engine object: creation and destruction of scene objects.
+    /// Base of every engine object.
     /// </summary>
     public class Object
     {
@@ -27,17 +27,9 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>
-        /// Removes the object at the end of the frame, or once the delay has passed.
-        /// </summary>
-        public static void Destroy(Object obj, float t = 0f)
-        {
-            Engine.destroyQueue.Add(((GameObject)obj, Engine.now + t));
-        }
+        // Removal happens at the end of the frame, or once the delay has passed.
+        public static void Destroy(Object obj, float t = 0f) => Engine.destroyQueue.Add(((GameObject)obj, Engine.now + t));
 
-        /// <summary>
-        /// The components of type T on active objects of the scene, as the engine's search does.
-        /// </summary>
         public static T[] FindObjectsOfType<T>() where T : Component
         {
             return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
@@ -45,7 +37,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// An object of the scene: a transform, components, and an active flag that its children follow.
+    /// An object of the scene: a transform, components, and an active flag that children follow.
     /// </summary>
     public class GameObject : Object
     {
@@ -64,27 +56,16 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            // Every script whose running state changes with this object hears OnEnable or OnDisable.
             List<MonoBehaviour> running = Engine.Behaviours().Where(b => b.isActiveAndEnabled).ToList();
             activeSelf = value;
-            foreach (MonoBehaviour behaviour in Engine.Behaviours())
+            foreach (MonoBehaviour behaviour in Engine.Behaviours().Where(b => b.enabled && running.Contains(b) != b.isActiveAndEnabled))
             {
-                if (behaviour.enabled && running.Contains(behaviour) != behaviour.isActiveAndEnabled)
-                {
-                    behaviour.Send(value ? "OnEnable" : "OnDisable");
-                }
+                behaviour.Send(value ? "OnEnable" : "OnDisable");
             }
         }
 
-        public T AddComponent<T>() where T : Component, new()
-        {
-            return (T)Attach(new T());
-        }
-
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T AddComponent<T>() where T : Component, new() => (T)Attach(new T());
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         internal Component Attach(Component component)
         {
@@ -107,17 +88,7 @@ namespace UnityEngine
             Engine.objects.RemoveAll(o => o.IsInside(this));
         }
 
-        private bool IsInside(GameObject root)
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                if (t == root.transform)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
+        private bool IsInside(GameObject root) => this == root || (transform.parent != null && transform.parent.gameObject.IsInside(root));
     }
 
     /// <summary>
@@ -127,15 +98,11 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
     /// <summary>
-    /// Position and rotation, local to the parent; the world values follow the parent chain.
+    /// Position and rotation local to the parent; the world values follow the parent chain.
     /// </summary>
     public class Transform : Component
     {
@@ -152,20 +119,14 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
         }
 
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
-        }
+        public void Rotate(Vector3 eulers) => localRotation *= Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 
-        public void Rotate(Vector3 axis, float angle)
-        {
-            // Callers turn about a unit axis (forward), where this equals a turn by axis * angle.
-            Rotate(axis * angle);
-        }
+        // Callers turn about a unit axis, where this equals a turn by axis * angle.
+        public void Rotate(Vector3 axis, float angle) => Rotate(axis * angle);
     }
 
     /// <summary>
-    /// A script: its private Start, Update, OnEnable and OnDisable are called by name.
+    /// A script: its Start, Update, OnEnable and OnDisable, private or not, are called by name.
     /// </summary>
     public class MonoBehaviour : Component
     {
@@ -177,28 +138,19 @@ namespace UnityEngine
             get => enabledValue;
             set
             {
-                if (enabledValue != value)
+                bool wasRunning = isActiveAndEnabled;
+                enabledValue = value;
+                if (wasRunning != isActiveAndEnabled)
                 {
-                    enabledValue = value;
-                    if (gameObject.activeInHierarchy)
-                    {
-                        Send(value ? "OnEnable" : "OnDisable");
-                    }
+                    Send(value ? "OnEnable" : "OnDisable");
                 }
             }
         }
 
         internal bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
 
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return new Coroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            routine.done = true;
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) => new Coroutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
 
         internal void Send(string message)
         {
@@ -208,7 +160,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A running routine: resumed each frame once what it last yielded is over.
+    /// A running routine, resumed each frame once what it last yielded is over.
     /// </summary>
     public sealed class Coroutine
     {
@@ -249,20 +201,17 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Yielded from a routine: waits this many seconds of game time.
+    /// Waits this many seconds of game time.
     /// </summary>
     public class WaitForSeconds
     {
         internal readonly float until;
 
-        public WaitForSeconds(float seconds)
-        {
-            until = Engine.now + seconds;
-        }
+        public WaitForSeconds(float seconds) => until = Engine.now + seconds;
     }
 
     /// <summary>
-    /// Yielded from a routine: waits on the unscaled clock, which here runs with the frames.
+    /// Waits on the unscaled clock, which here runs with the frames as game time does.
     /// </summary>
     public class WaitForSecondsRealtime : WaitForSeconds
     {

@@ -17,10 +17,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
 
-        public static float GetAxis(string axisName)
-        {
-            return axisName == "Mouse X" ? Engine.MouseX : axisName == "Mouse Y" ? Engine.MouseY : 0f;
-        }
+        public static float GetAxis(string axisName) => axisName == "Mouse X" ? Engine.MouseX : axisName == "Mouse Y" ? Engine.MouseY : 0f;
 
         internal static void BeginFrame()
         {
@@ -55,7 +52,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Frame time: every frame lasts Engine.FrameTime, game and unscaled time alike.
+    /// Every frame lasts Engine.FrameTime, in game and unscaled time alike.
     /// </summary>
     public static class Time
     {
