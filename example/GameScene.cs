@@ -16,7 +16,7 @@ public class GameScene
     public TextMeshPro ScoreText, MaxScoreText, TimeText;
     public TextMeshProUGUI FinalScoreText, HighScoreText;
     public GameObject[] Hearts;
-    public GameObject GameOverCanvas, Spawner;
+    public GameObject GameOverCanvas;
     public CanvasGroup CanvasGroup;
     public Image MovingImage;
     public Transform Body, Camera;
@@ -25,13 +25,6 @@ public class GameScene
     public readonly List<GameObject> Unlockables = new List<GameObject>();
     public readonly Dictionary<string, Button> Buttons = new Dictionary<string, Button>();
     public readonly Dictionary<string, AudioSource> Sounds = new Dictionary<string, AudioSource>();
-
-    public static void Register()
-    {
-        Engine.RegisterScene("Game", () => Build());
-        // The menu's contents are not among the game's files.
-        Engine.RegisterScene("Menu", () => { });
-    }
 
     public static GameScene Build()
     {
@@ -44,23 +37,26 @@ public class GameScene
         s.Camera = camera.transform;
         s.Look = camera.AddComponent<ScriptMoverPersonaje>();
         s.Shooting = camera.AddComponent<ScriptDisparo>();
-        s.Shooting.shootEffect = Child("Muzzle flash", s.Camera).AddComponent<ParticleSystem>();
+        s.Shooting.shootEffect = Child("MuzzleFlash", s.Camera).AddComponent<ParticleSystem>();
         s.Shooting.shootEffect2 = Child("Shells", s.Camera).AddComponent<ParticleSystem>();
-        s.Shooting.shootAudioSourceOne = s.Sound("Shot", 0.3f, s.Camera);
-        s.Shooting.shootAudioSourceLoop = s.Sound("Shot loop", 0.5f, s.Camera);
+        s.Shooting.shootAudioSourceOne = s.Sound("SingleShot", 0.3f, s.Camera);
+        s.Shooting.shootAudioSourceLoop = s.Sound("ShotLoop", 0.5f, s.Camera);
         s.Shooting.mainCamera = s.Camera;
 
-        s.Spawner = new GameObject("Spawner");
-        Spawn spawn = s.Spawner.AddComponent<Spawn>();
+        GameObject spawner = new GameObject("Spawner");
+        // Wired while inactive, so that its OnEnable finds its fields set, as in a loaded scene.
+        spawner.SetActive(false);
+        Spawn spawn = spawner.AddComponent<Spawn>();
         Transform[] points = new Transform[3];
         for (int i = 0; i < points.Length; i++)
         {
-            points[i] = Child("Spawn point " + i, s.Spawner.transform).transform;
+            points[i] = Child("Spawn point " + i, spawner.transform).transform;
             points[i].localPosition = new Vector3(i * 2f - 2f, 0f, 8f);
             points[i].localRotation = Quaternion.Euler(0f, 0f, i * 15f - 15f);
         }
         Set(spawn, "spawnPoints", points);
         Set(spawn, "prefabs", new List<GameObject> { Prefab("Apple"), Prefab("Orange"), Prefab("Bomb") });
+        spawner.SetActive(true);
 
         GameObject manager = new GameObject("ScoreManager");
         s.Score = manager.AddComponent<ScoreManager>();
@@ -74,9 +70,9 @@ public class GameScene
         AudioSource typing = s.Sound("Typing", 0.1f, manager.transform);
         typing.loop = true;
         Set(s.Score, "typingSound", typing);
-        Set(s.Score, "gameOverSound", s.Sound("Game over", 1.5f, manager.transform));
+        Set(s.Score, "gameOverSound", s.Sound("GameOverSound", 1.5f, manager.transform));
         Set(s.Score, "scriptsToDisable", new MonoBehaviour[] { s.Look, s.Shooting });
-        Set(s.Score, "spawnFrutas", s.Spawner);
+        Set(s.Score, "spawnFrutas", spawner);
 
         s.GameOverCanvas = new GameObject("Game over canvas");
         Transform canvas = s.GameOverCanvas.transform;
@@ -92,10 +88,10 @@ public class GameScene
             Button button = s.AddButton(name, canvas);
             BotonSonido click = button.gameObject.AddComponent<BotonSonido>();
             Set(click, "button", button);
-            Set(click, "audioSource", s.Sound(name + " click", 0.2f, button.transform));
+            Set(click, "audioSource", s.Sound(name + "Click", 0.2f, button.transform));
             Set(screen, name.ToLower() + "Button", button);
         }
-        Set(screen, "audioSource", s.Sound("Game over screen", 0f, canvas));
+        Set(screen, "audioSource", s.Sound("ScreenSound", 0f, canvas));
         Set(screen, "soundClip", AudioClip.Create("Game over screen", 44100, 1, 44100, false));
         s.GameOverCanvas.SetActive(false);
 
@@ -113,20 +109,13 @@ public class GameScene
         UnlockManager unlockManager = unlocks.AddComponent<UnlockManager>();
         Set(unlockManager, "unlockableObjectsManager", objects);
         Set(unlockManager, "scoreManager", s.Score);
-        (string, System.Action)[] pressed =
-        {
-            ("AK47", unlockManager.OnButtonAK47Pressed),
-            ("PVZ", unlockManager.OnButtonPVZPressed),
-            ("Item1", unlockManager.OnButtonItem1Pressed),
-            ("DeleteData", unlockManager.OnButtonDeleteDataPressed)
-        };
-        foreach ((string name, System.Action listener) in pressed)
+        foreach (string name in new[] { "AK47", "PVZ", "Item1", "DeleteData" })
         {
             Button button = s.AddButton(name, unlocks.transform);
             button.gameObject.AddComponent<Image>();
             Set(unlockManager, "button" + name, button);
-            // The scene's persistent listener for this button.
-            button.onClick.AddListener(listener);
+            // The scene's persistent listener, which names the method to call.
+            button.onClick.AddListener((System.Action)System.Delegate.CreateDelegate(typeof(System.Action), unlockManager, "OnButton" + name + "Pressed"));
         }
         return s;
     }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -23,7 +25,9 @@ public static class Program
 
     public static void Start()
     {
-        GameScene.Register();
+        Engine.RegisterScene("Game", () => GameScene.Build());
+        // The menu's contents are not among the game's files.
+        Engine.RegisterScene("Menu", () => { });
         SceneManager.LoadScene("Game");
         Engine.Step();
     }
@@ -36,15 +40,13 @@ public static class Program
         switch (words.FirstOrDefault())
         {
             case "wait":
+            case "hold":
                 Engine.Run(Number(1));
                 break;
             case "press":
                 Engine.MousePosition = new Vector3(Number(1), Number(2), 0f);
                 Engine.MouseHeld = true;
                 Engine.Step();
-                break;
-            case "hold":
-                Engine.Run(Number(1));
                 break;
             case "release":
                 Engine.MouseHeld = false;
@@ -78,24 +80,19 @@ public static class Program
 
     public static string Status()
     {
-        string name = SceneManager.GetActiveScene().name;
         GameScene s = GameScene.Current;
-        if (name != "Game")
+        string scene = SceneManager.GetActiveScene().name;
+        if (scene != "Game")
         {
-            return "scene " + name;
+            return "scene " + scene;
         }
-        string status = $"scene Game | score {s.ScoreText.text} | {s.MaxScoreText.text} | time {s.TimeText.text} | hearts {s.Hearts.Count(h => h.activeSelf)}";
-        if (s.GameOverCanvas.activeSelf)
-        {
-            status += $" | game over alpha {s.CanvasGroup.alpha:F2} \"{s.FinalScoreText.text}\" \"{s.HighScoreText.text}\"";
-        }
-        float pitch = s.Camera.localRotation.eulerAngles.x, yaw = s.Body.localRotation.eulerAngles.y;
-        status += $" | cursor {Cursor.lockState} {(Cursor.visible ? "shown" : "hidden")} | camera {s.Camera.localPosition}";
-        status += $" pitch {(pitch > 180f ? pitch - 360f : pitch):F0} yaw {(yaw > 180f ? yaw - 360f : yaw):F0}";
-        status += $" | alive {UnityEngine.Object.FindObjectsOfType<Rigidbody>().Length}";
-        status += " | shown " + string.Join(" ", s.Unlockables.Where(u => u.activeSelf).Select(u => u.name));
-        status += " | " + string.Join(" ", new[] { "AK47", "PVZ", "Item1" }.Select(b => $"{b} {(s.Buttons[b].interactable ? "on" : "off")} {(s.Buttons[b].GetComponent<UnityEngine.UI.Image>().color == Color.white ? "white" : "gray")}"));
-        string effects = (s.Shooting.shootEffect.isPlaying ? " effect1" : "") + (s.Shooting.shootEffect2.isPlaying ? " effect2" : "");
-        return status + " | playing" + string.Join(",", s.Sounds.Where(p => p.Value.isPlaying).Select(p => " " + p.Key)) + effects;
+        string gameOver = s.GameOverCanvas.activeSelf ? $" | game over alpha {s.CanvasGroup.alpha:F2} \"{s.FinalScoreText.text}\" \"{s.HighScoreText.text}\"" : "";
+        IEnumerable<string> buttons = new[] { "AK47", "PVZ", "Item1" }.Select(b => $"{b} {(s.Buttons[b].interactable ? "on" : "off")} {(s.Buttons[b].GetComponent<Image>().color == Color.white ? "white" : "gray")}");
+        IEnumerable<string> playing = s.Sounds.Where(p => p.Value.isPlaying).Select(p => p.Key)
+            .Concat(new[] { s.Shooting.shootEffect, s.Shooting.shootEffect2 }.Where(e => e.isPlaying).Select(e => e.gameObject.name));
+        return $"scene Game | score {s.ScoreText.text} | {s.MaxScoreText.text} | time {s.TimeText.text} | hearts {s.Hearts.Count(h => h.activeSelf)}{gameOver}"
+            + $" | cursor {Cursor.lockState} {(Cursor.visible ? "shown" : "hidden")} | camera {s.Camera.localPosition}"
+            + $" pitch {s.Camera.localRotation.eulerAngles.x:F0} yaw {s.Body.localRotation.eulerAngles.y:F0} | alive {UnityEngine.Object.FindObjectsOfType<Rigidbody>().Length}"
+            + $" | shown {string.Join(" ", s.Unlockables.Where(u => u.activeSelf).Select(u => u.name))} | {string.Join(" ", buttons)} | playing {string.Join(" ", playing)}";
     }
 }

@@ -70,7 +70,7 @@ namespace UnityEngine
             }
         }
 
-        // As in the engine, a click reaches the listeners only while the button is interactable and shown.
+        // Only an interactable, shown button hears the click.
         public static void Click(UI.Button button)
         {
             if (button.interactable && button.gameObject.activeInHierarchy)
@@ -86,8 +86,6 @@ namespace UnityEngine
             coroutines.Clear();
             destroyQueue.Clear();
             PlayerPrefs.values.Clear();
-            activeScene = "";
-            pendingScene = null;
             MouseHeld = QuitCalled = false;
             Input.BeginFrame();
         }
@@ -100,6 +98,7 @@ namespace UnityEngine
             {
                 root.DestroyNow();
             }
+            objects.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
             activeScene = pendingScene;

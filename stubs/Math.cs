@@ -80,18 +80,12 @@ namespace UnityEngine
         private static float Degrees(float radians) => (radians * 180f / MathF.PI + 360f) % 360f;
     }
 
-    /// <summary>
-    /// An RGBA colour.
-    /// </summary>
     public readonly record struct Color(float r, float g, float b, float a)
     {
         public static Color white => new Color(1f, 1f, 1f, 1f);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
     }
 
-    /// <summary>
-    /// Float math helpers.
-    /// </summary>
     public static class Mathf
     {
         public static float Ceil(float f) => MathF.Ceiling(f);
@@ -105,9 +99,7 @@ namespace UnityEngine
     /// </summary>
     public static class Random
     {
-        private static readonly System.Random source = new System.Random();
-
-        public static int Range(int minInclusive, int maxExclusive) => source.Next(minInclusive, maxExclusive);
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)source.NextDouble() * (maxInclusive - minInclusive);
+        public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
+        public static float Range(float min, float max) => min + (float)System.Random.Shared.NextDouble() * (max - min);
     }
 }

@@ -8,9 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Base of every engine object.
-    /// </summary>
     public class Object
     {
         public string name { get; set; }
@@ -71,24 +68,19 @@ namespace UnityEngine
         {
             component.gameObject = this;
             components.Add(component);
-            if (component is MonoBehaviour behaviour)
+            if (component is MonoBehaviour behaviour && behaviour.isActiveAndEnabled)
             {
-                behaviour.started = false;
-                if (behaviour.isActiveAndEnabled)
-                {
-                    behaviour.Send("OnEnable");
-                }
+                behaviour.Send("OnEnable");
             }
             return component;
         }
 
+        // Its children stay behind, inactive with it, until the scene is unloaded.
         internal void DestroyNow()
         {
             SetActive(false);
-            Engine.objects.RemoveAll(o => o.IsInside(this));
+            Engine.objects.Remove(this);
         }
-
-        private bool IsInside(GameObject root) => this == root || (transform.parent != null && transform.parent.gameObject.IsInside(root));
     }
 
     /// <summary>
@@ -220,23 +212,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// An asset that holds data only.
-    /// </summary>
     public class ScriptableObject : Object
     {
     }
 
-    /// <summary>
-    /// Marks a private field that the scene sets.
-    /// </summary>
     public class SerializeField : Attribute
     {
     }
 
-    /// <summary>
-    /// A heading over fields in the Inspector.
-    /// </summary>
     public class Header : Attribute
     {
         public Header(string header)
