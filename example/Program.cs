@@ -61,7 +61,8 @@ public static class Program
                 scene.Look.controlCursorWithTouch = words[1] == "on";
                 break;
             case "fruit":
-                for (int i = 0; i < (words.Length > 1 ? Number(1) : 1); i++)
+                int hits = words.Length > 1 ? int.Parse(words[1]) : 1;
+                for (int i = 0; i < hits; i++)
                 {
                     scene.Score.OnFruitHit();
                 }

@@ -55,7 +55,7 @@ namespace UnityEngine
         {
             List<MonoBehaviour> running = Engine.Behaviours().Where(b => b.isActiveAndEnabled).ToList();
             activeSelf = value;
-            foreach (MonoBehaviour behaviour in Engine.Behaviours().Where(b => b.enabled && running.Contains(b) != b.isActiveAndEnabled))
+            foreach (MonoBehaviour behaviour in Engine.Behaviours().Where(b => running.Contains(b) != b.isActiveAndEnabled))
             {
                 behaviour.Send(value ? "OnEnable" : "OnDisable");
             }
