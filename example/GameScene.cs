@@ -65,8 +65,6 @@ public class GameScene
         Set(s.Score, "timeText", s.TimeText = Child("Time", manager.transform).AddComponent<TextMeshPro>());
         s.Hearts = new[] { Child("Heart 1", manager.transform), Child("Heart 2", manager.transform), Child("Heart 3", manager.transform) };
         Set(s.Score, "hearts", s.Hearts);
-        Set(s.Score, "gameCamera", camera.AddComponent<Camera>());
-        Set(s.Score, "endGameCamera", Child("End camera", manager.transform).AddComponent<Camera>());
         AudioSource typing = s.Sound("Typing", 0.1f, manager.transform);
         typing.loop = true;
         Set(s.Score, "typingSound", typing);

@@ -15,7 +15,7 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             GameObject copy = new GameObject(original.name + "(Clone)");
-            copy.transform.position = position;
+            copy.transform.localPosition = position;
             copy.transform.localRotation = rotation;
             foreach (Component component in original.components)
             {
@@ -105,11 +105,7 @@ namespace UnityEngine
         public Quaternion rotation => parent == null ? localRotation : parent.rotation * localRotation;
         public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 position
-        {
-            get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
-            set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
-        }
+        public Vector3 position => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
 
         public void Rotate(Vector3 eulers) => localRotation *= Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 
