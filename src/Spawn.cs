@@ -100,5 +100,7 @@ public class Spawn : MonoBehaviour
             StopCoroutine(spawnCoroutine);
             spawnCoroutine = null;
         }
+        // Deactivation also stops the pending removals, so their objects are dropped here.
+        activeFruits.Clear();
     }
 }

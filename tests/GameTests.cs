@@ -138,6 +138,18 @@ public class GameTests
     }
 
     [Fact]
+    public void SpawnResumesWhenReactivatedAtTheCap()
+    {
+        GameObject spawner = UnityEngine.Object.FindObjectsOfType<Spawn>()[0].gameObject;
+        // Four or more are alive by 4 s, none removed yet; the hits keep the round going.
+        Play("fruit 9", "wait 4");
+        spawner.SetActive(false);
+        Play("wait 6");
+        spawner.SetActive(true);
+        Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Rigidbody>());
+    }
+
+    [Fact]
     public void RetrySlidesTheImageInThenReloadsTheGameKeepingTheHighScore()
     {
         Play("fruit 3", "wait 13.1", "click Retry", "wait 0.2");
