@@ -39,6 +39,7 @@ public class ScoreManager : MonoBehaviour
 
     private int currentScore;
     private int highScore;
+    private int textsBeingTyped;
     public float remainingTime = 10f;
     public bool isGameActive = true;
     public int heartsVisible = 3;
@@ -191,6 +192,7 @@ public class ScoreManager : MonoBehaviour
     private IEnumerator ShowTextWithTypingEffect(TextMeshProUGUI textMesh, string text)
     {
         textMesh.text = "";
+        textsBeingTyped++;
         typingSound.Play();
         foreach (char letter in text)
         {
@@ -198,7 +200,11 @@ public class ScoreManager : MonoBehaviour
             // Realtime wait, at 0.15 seconds per character: a 3-digit score takes 0.45 seconds.
             yield return new WaitForSecondsRealtime(0.15f);
         }
-        typingSound.Stop();
+        // The texts share the sound, so the last one typed stops it.
+        if (--textsBeingTyped == 0)
+        {
+            typingSound.Stop();
+        }
     }
 
     public void OnFruitHit()

@@ -141,7 +141,7 @@ public class GameTests
     public void SpawnResumesWhenReactivatedAtTheCap()
     {
         GameObject spawner = UnityEngine.Object.FindObjectsOfType<Spawn>()[0].gameObject;
-        // Four or more are alive by 4 s, none removed yet; the hits keep the round going.
+        // The cap is reached by 4 s; the hits keep the round going.
         Play("fruit 9", "wait 4");
         spawner.SetActive(false);
         Play("wait 6");
